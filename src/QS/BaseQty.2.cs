@@ -1,0 +1,45 @@
+namespace Dorlevio.Utils.QS {
+  #region IQty
+  public static class IQty_Exntensions {
+    public static IQty WithoutMu(this IQty qty) {
+      // Round-trips through text in the current culture, so the amount goes through Qty.Parse
+      // without a unit.
+      return Qty.Parse(qty.Amount.ToString());
+    }
+  }
+  #endregion IQty
+
+  #region MuQtyPluralityService
+  class MuQtyPluralityService: IMuQtyPluralityService {
+    private static int GetLastDigit(int count) { return count % 10; }
+
+    /// <summary>
+    /// Fractions always use the 2-4 form, e.g. 1.5 рулона.
+    /// </summary>
+    public string GetMuPlurality(double count, Mu mu) {
+      var i = (int)count;
+      if (i != count) {
+        return mu.TwoUnitsName;
+      }
+
+      // Only 5-20 are handled as a whole range; 111 ends in 1 and yields the singular, unlike
+      // Russian usage.
+      if (i > 4 && i < 21) {
+        return mu.FiveUnitsName;
+      }
+      // Negative counts give a negative remainder and so fall to the 5+ form.
+      int lastDigit = GetLastDigit(i);
+      if (lastDigit == 1) {
+        return mu.Name;
+      }
+
+      if (lastDigit > 1 && lastDigit < 5) {
+        return mu.TwoUnitsName;
+      }
+
+      return mu.FiveUnitsName;
+    }
+  }
+  #endregion
+
+}
