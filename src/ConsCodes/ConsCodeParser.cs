@@ -48,7 +48,7 @@ namespace Dorlevio.Utils.ConsCodes
             // modification, each with or without a "/N" or "\N" part number. Rules are tried in
             // list order and the first match wins, so this order decides which format a string
             // receives.
-            foreach (var item in ConsCodeParserConfig.initial_parsers)
+            foreach (object[] item in ConsCodeParserConfig.initial_parsers)
             {
                     // When the output format in item[6] already contains dots, the appended
                     // modification and part are also separated by a dot.

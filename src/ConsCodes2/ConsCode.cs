@@ -1,11 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
-using Dorlevio.Utils.ConsCodes.Impl.Rules.FbilComboBoxTextToConsCode;
-using Dorlevio.Utils.ConsCodes.Impl.Rules.RtiTextToConsCode;
-using Dorlevio.Utils.ConsCodes.Impl.Rules.MsniTextToConsCode;
-using Dorlevio.Utils.ConsCodes.Impl.Rules.PkiTextToConsCode;
-using Dorlevio.Utils.ConsCodes.Impl.Rules.EspdTextToConsCode;
 
 namespace Dorlevio.Utils.ConsCodes2 {
     /// <summary>

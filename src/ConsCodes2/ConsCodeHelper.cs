@@ -1,5 +1,3 @@
-using Dorlevio.Utils.Extensions;
-using Dorlevio.Utils.Old;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;

@@ -21,7 +21,7 @@ namespace Dorlevio.Utils.TechCodes
                 SetSpecialTechCode(cleanTechCode, consCode);
             if (consCode.ConsCodeType == ConsCodeType.ComplexWithSimpleGroups)
                 SetComplexWithSimpleTechCode(cleanTechCode, consCode);
-            if (consCode.ConsCodeType == ConsCodeType.Complex)
+            if (consCode.ConsCodeType == ConsCodeType.ComplexWithComplexGroups)
                 SetComplexTechCode(cleanTechCode, consCode);
             if (consCode.ConsCodeType == ConsCodeType.Simple)
                 SetSimpleTechCode(cleanTechCode, consCode);

@@ -2,7 +2,6 @@ using Dorlevio.Utils.DocSuffixes;
 using System;
 using System.Linq;
 using System.Text;
-using Dorlevio.Utils.ConsCodes.Impl.Rules.GraniteToConsCode;
 
 namespace Dorlevio.Utils.ConsCodes.Impl {
     /// <summary>
