@@ -92,6 +92,14 @@ namespace Dorlevio.Utils.Tests
         }
 
         [Fact]
+        public void ChecksProductNameAgainstConfiguredList()
+        {
+            Assert.True(ConsCode.ProductionChecker.IsValidProduction("3М-14С"));
+            Assert.True(ConsCode.ProductionChecker.IsValidProduction(" 9м729б-1 "));
+            Assert.False(ConsCode.ProductionChecker.IsValidProduction("8036"));
+        }
+
+        [Fact]
         public void ParsesAndPrintsDocSuffix()
         {
             var parser = new DocSuffixParser(DocTypesInitializer.CreateDocumentationTypes());
