@@ -17,12 +17,12 @@ namespace Dorlevio.Utils.ConsCodes
 		/// </summary>
 		public static readonly object[] initial_parsers = new object[] {
 
-				   new object[] { ConsCodeType.ESPDConsCode, @"^(?<prod>ИШВК|ИЦРА|ИШЮА)[\s\.]*(?<espd_rn>\d{5})(\s*\-\s*(?<espd_en>\d{2}))?(\s*(?<espd_dc>\d{2}))?(\s*(?<espd_dcn>\d{2}))?(\s*\-\s*(?<espd_dpn>\d{2}))?", "{0}.{1}", "{8:00000}-{9:00}{10: 00}{11: 00}{12: 00}",  "^(?<prod>\\d{3,4})(?<gr>\\d{4})(?<number>\\d{3})", "${prod}.${gr}.${number}.${mod}", "{0}.0000.{3:000}" },
+				   new object[] { ConsCodeType.ESPDConsCode, @"^(?<prod>ИШВК|ИЦРА|ИШЮА)[\s\.]*(?<espd_rn>\d{5})(\s*\-\s*(?<espd_en>\d{2}))?(\s*(?<espd_dc>\d{2}))?(\s*(?<espd_dcn>\d{2}))?(\s*\-\s*(?<espd_dpn>\d{2}))?", "{0}.{1}", "{8:00000}-{9:00}{10: 00}{11: 00}{12:-00}",  "^(?<prod>\\d{3,4})(?<gr>\\d{4})(?<number>\\d{3})", "${prod}.${gr}.${number}.${mod}", "{0}.0000.{3:000}" },
 
 					//ОСТ-38-0817-82
 					//ОСТ-38-Прил. 192-89
 					//ОСТ-92-9546-78
-					new object[] { ConsCodeType.Osnastka, @"^(?<prod>\d{4})\s*\-\s*(?<number>\d{4})", "{0}-{1}", "{2}",  "^(?<prod>\\d{3,4})(?<gr>\\d{4})(?<number>\\d{3})", "${prod}.${gr}.${number}.${mod}", "{0}.0000.{3:000}" },
+					new object[] { ConsCodeType.Osnastka, @"^(?<prod>\d{4})\s*\-\s*(?<number>\d{4})", "{0}-{1}", "{2:0000}",  "^(?<prod>\\d{3,4})(?<gr>\\d{4})(?<number>\\d{3})", "${prod}.${gr}.${number}.${mod}", "{0}.0000.{3:000}" },
 					//ОСТ-92-.91-78
 					//ОСТ-92 1648-77
 					//ОСТ-92-6307-77
@@ -135,7 +135,7 @@ new object[] { ConsCodeType.PreliminatyNotification, @"^(?<prod>[\w\d\.\-]+)(\.|
 					new object[] { ConsCodeType.Other, @"^(?<prod>(РС-ПН.МН-300))(\-)+((?<number>\d{1,3}))", "{0}-{1}", "{2}",  "^(?<prod>\\d{3,4})(?<gr>\\d{4})(?<number>\\d{3})", "${prod}.${gr}.${number}.${mod}", "{0}.0000.{3:000}"},
 					//HD67238-7-01-00-01-01(Д55-35-11
 					//ЭС16/9401-02,04
-					new object[] { ConsCodeType.Other, @"^(?<prod>[\w\d\.\-]+)(\.|\s)+(?<cgrp>\d{2})(?<grp>\d{2})((\-|\.)((?<number>[123456789]\d+)|(?<number>0)))?(?<suffix>\w{1,4}\/\w{1,4}-\w{1,4})?", "{0}.{1}", "{1:00}{2:-0;;''}",  "^(?<prod>\\d{3,4})(?<gr>\\d{4})(?<number>\\d{3})", "${prod}.${gr}.${number}.${mod}", "{0}.{1:00}{2:00}.{3}" },
+					new object[] { ConsCodeType.Other, @"^(?<prod>[\w\d\.\-]+)(\.|\s)+(?<cgrp>\d{2})(?<grp>\d{2})((\-|\.)((?<number>[123456789]\d{1,3})|(?<number>0)))?(?<suffix>\w{1,4}\/\w{1,4}-\w{1,4})?", "{0}.{1}", "{0:00}{1:00}{2:-0;;''}",  "^(?<prod>\\d{3,4})(?<gr>\\d{4})(?<number>\\d{3})", "${prod}.${gr}.${number}.${mod}", "{0}.{1:00}{2:00}.{3}" },
 				};
 
 	}

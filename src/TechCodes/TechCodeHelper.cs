@@ -9,7 +9,7 @@ namespace Dorlevio.Utils.TechCodes
         #region Validation
         /// <summary>
         /// Throws FormatException when the length is outside 12..14 or when any Latin or Cyrillic
-        /// letter is present. Otherwise it returns false with an empty error.
+        /// letter is present. Otherwise it returns true with an empty error.
         /// </summary>
         public static bool IsValidTechCode(string techCode, out string error)
         {
@@ -22,7 +22,7 @@ namespace Dorlevio.Utils.TechCodes
             var match = regexVer.Match(techCode);
             if (match.Success) //Содержит буквы
                 throw new FormatException("Тех код содержит недопустимые символы");
-            return false;
+            return true;
         }
         #endregion
 

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using Dorlevio.Utils.ConsCodes;
 using Dorlevio.Utils.DocSuffixes;
@@ -39,6 +40,40 @@ namespace Dorlevio.Utils.Tests
             Assert.Equal("Латинское наименование изделия 'ABCD' недопустимо",
                 Assert.Throws<FormatException>(() => ConsCode.Parse("ABCD.20.823")).Message);
             Assert.Contains("'ЖЖЖ'", Assert.Throws<FormatException>(() => ConsCode.Parse("8036.20.823ЖЖЖ")).Message);
+        }
+
+        [Theory]
+        [InlineData("ИШВК.12345-01 02 03-04")]
+        [InlineData("1234-0817")]
+        public void NormalFormParsesBackToTheSameCode(string normal)
+        {
+            var code = ConsCode.Parse(normal);
+            Assert.Equal(normal, ConsCode.Normalize(normal));
+            Assert.Equal(code.ConsCodeType, ConsCode.Parse(code.ToString()).ConsCodeType);
+        }
+
+        [Fact]
+        public void NormalisesEspdPartNumberAndComplexGroup()
+        {
+            Assert.Equal((short)4, ConsCode.Parse("ИШВК.12345-01 02 03-04").ESPD_DocumentPartNumber);
+            Assert.Equal("ДЯИМ.1234-567", ConsCode.Normalize("ДЯИМ.1234.567"));
+        }
+
+        [Fact]
+        public void EqualCodesHashAlike()
+        {
+            var codes = new[] { ConsCode.Parse("8036.20.823"), ConsCode.Parse("8036.20.823СБ") };
+            Assert.Equal(codes[0], codes[1]);
+            Assert.Contains(codes[1], new HashSet<IConsCode> { codes[0] });
+            Assert.Single(codes.Distinct());
+        }
+
+        [Fact]
+        public void OverlongNumberIsRejectedWithoutException()
+        {
+            IConsCode code;
+            Assert.False(ConsCode.TryParse("АБВГ.1234-40000", out code));
+            Assert.False(ConsCodeHelper.AreModifications("АБВГ.1234-40000", "АБВГ.1234-4000"));
         }
 
         [Fact]
@@ -130,7 +165,10 @@ namespace Dorlevio.Utils.Tests
             Assert.Equal("1234", TechCodeHelper.GetProductionTechCodePrefix(code, "1234002082301"));
             Assert.Equal("1234.00.20.823.01", new TechCodeParser("1234002082301", code).TechCode);
             Assert.Equal("1234.01.02.003.00", new TechCodeParser("1234010200300", ConsCode.Parse("АБВГ.01.02.003")).TechCode);
+            Assert.True(TechCodeHelper.IsValidTechCode("1234002082301", out error));
+            Assert.Equal("", error);
             Assert.Throws<FormatException>(() => TechCodeHelper.IsValidTechCode("12", out error));
+            Assert.Throws<FormatException>(() => TechCodeHelper.IsValidTechCode("1234002082301А", out error));
             Assert.Throws<FormatException>(() => new TechCodeParser("1234992082301", code));
         }
     }

@@ -268,11 +268,10 @@ namespace Dorlevio.Utils.ConsCodes.Impl {
         }
 
         /// <summary>
-        /// Hashes the full text form, which includes fields that Equals ignores, so two equal codes
-        /// can have different hashes; keep this in mind before using them as dictionary keys.
+        /// Hashes only fields that Equals compares, so equal codes get equal hashes.
         /// </summary>
         public override int GetHashCode() {
-            return ToString().GetHashCode();
+            return (_production ?? "").GetHashCode() ^ ComplexGroup ^ (Group << 8) ^ (Number << 16);
         }
         #endregion
     }
