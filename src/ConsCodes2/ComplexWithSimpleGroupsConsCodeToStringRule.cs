@@ -32,6 +32,11 @@ namespace Dorlevio.Utils.ConsCodes2
                 stringBuilder.Append(consCode["number"]);
             }
 
+            if (consCode.ContainsKey("zero_at_end"))
+            {
+                stringBuilder.Append("-0");
+            }
+
             AppendMainSuffix(stringBuilder, consCode);
 
             return stringBuilder.ToString();

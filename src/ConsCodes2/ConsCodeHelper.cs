@@ -98,8 +98,8 @@ namespace Dorlevio.Utils.ConsCodes2
             if (ConsCode.TryParse(сonsCodeAsString, out consCode))
             {
                 // A specification has a number that is a multiple of ten, with a missing number
-                // counted as zero, and no "suffixs" field.
-                return consCode.GetNumberOrZero() % 10 == 0 && !consCode.ContainsKey("suffixs");
+                // counted as zero, and no "suffix" field.
+                return consCode.GetNumberOrZero() % 10 == 0 && !consCode.ContainsKey("suffix");
             }
 
             return false;
@@ -358,9 +358,9 @@ namespace Dorlevio.Utils.ConsCodes2
                 retval.Remove("suffix");
             }
 
-            if (consCode.ContainsKey("doc_code"))
+            if (consCode.ContainsKey("doc_digits"))
             {
-                retval.Remove("doc_code");
+                retval.Remove("doc_digits");
             }
 
             if (consCode.ContainsKey("doc_name"))
@@ -393,9 +393,9 @@ namespace Dorlevio.Utils.ConsCodes2
                 retval.Remove("old_vedomost");
             }
 
-            if (consCode.Ints.ContainsKey("ed_code"))
+            if (consCode.ContainsKey("ed_code"))
             {
-                retval.Ints.Remove("ed_code");
+                retval.Remove("ed_code");
             }
 
             if (consCode.ContainsKey("legendary"))

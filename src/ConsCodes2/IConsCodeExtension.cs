@@ -101,10 +101,6 @@ namespace Dorlevio.Utils.ConsCodes2
             return 0;
         }
 
-        /// <summary>
-        /// IsProduction and IsComplexGroup apply identical tests: a prefix with no gr1, gr0 or
-        /// number.
-        /// </summary>
         public static bool IsProduction(this IConsCode consCode)
         {
             // A code without a "prod" key depends on the indexer's behaviour for missing keys.
@@ -117,7 +113,7 @@ namespace Dorlevio.Utils.ConsCodes2
         public static bool IsComplexGroup(this IConsCode consCode)
         {
             return !string.IsNullOrEmpty((string)consCode["prod"]) &&
-                 GetGr1OrZero(consCode) == 0 &&
+                 GetGr1OrZero(consCode) != 0 &&
                  GetGr0OrZero(consCode) == 0  &&
                  GetNumberOrZero(consCode) == 0;
         }
@@ -125,14 +121,14 @@ namespace Dorlevio.Utils.ConsCodes2
         public static bool IsGroup(this IConsCode consCode)
         {
             return !string.IsNullOrEmpty((string)consCode["prod"]) &&
-                 GetGr0OrZero(consCode) == 0 &&
+                 GetGr0OrZero(consCode) != 0 &&
                  GetNumberOrZero(consCode) == 0;
         }
 
         public static bool IsAssembling(this IConsCode consCode)
         {
             return !string.IsNullOrEmpty((string)consCode["prod"]) &&
-                 GetNumberOrZero(consCode) == 0;
+                 GetNumberOrZero(consCode) != 0;
         }
 
         /// <summary>

@@ -35,6 +35,25 @@ namespace Dorlevio.Utils.Tests
         }
 
         [Fact]
+        public void ClassifiesComplexGroupGroupAndAssembly()
+        {
+            Assert.True(ConsCode.Parse("АБВГ.00.00.000").IsProduction());
+            Assert.True(ConsCode.Parse("АБВГ.01.00.000").IsComplexGroup());
+            Assert.False(ConsCode.Parse("АБВГ.00.00.000").IsComplexGroup());
+            Assert.True(ConsCode.Parse("АБВГ.01.02.000").IsGroup());
+            Assert.False(ConsCode.Parse("АБВГ.01.00.000").IsGroup());
+            Assert.True(ConsCode.Parse("АБВГ.01.02.010").IsAssembling());
+            Assert.False(ConsCode.Parse("АБВГ.01.02.000").IsAssembling());
+        }
+
+        [Fact]
+        public void NormalisesZeroAtEndAndEveryDocCode()
+        {
+            Assert.Equal("АБВГ.12.003-0", ConsCode.Normalize("АБВГ.12.003-0"));
+            Assert.Equal("АБВГ.01.02.003ЗК", ConsCode.Normalize("АБВГ.01.02.003ЗК"));
+        }
+
+        [Fact]
         public void RelatesDesignationsAndNamesDocuments()
         {
             Assert.True(ConsCodeHelper.IsGroup("АБВГ.12.000"));
@@ -55,6 +74,35 @@ namespace Dorlevio.Utils.Tests
             Assert.Equal(0, ConsCodeHelper.GetDocPositionByCode("ЖЖ"));
             Assert.Equal("Сборочный чертеж", ConsCodeHelper.GetDocNameByConsCode("АБВГ.01.02.003СБ"));
             Assert.Null(ConsCodeHelper.GetDocNameByConsCode("АБВГ.01.02.003"));
+        }
+
+        [Fact]
+        public void OwnsByProductionComplexGroupGroupAndAssembly()
+        {
+            Assert.True(ConsCodeHelper.IsOwn2("АБВГ.00.00.000", "АБВГ.01.03.004"));
+            Assert.True(ConsCodeHelper.IsOwn2("АБВГ.01.00.000", "АБВГ.01.03.004"));
+            Assert.False(ConsCodeHelper.IsOwn2("АБВГ.01.00.000", "АБВГ.02.03.004"));
+            Assert.True(ConsCodeHelper.IsOwn2("8036.20.000", "8036.20.823"));
+            Assert.False(ConsCodeHelper.IsOwn2("8036.20.000", "8036.21.823"));
+            Assert.True(ConsCodeHelper.IsOwn2("8036.20.810", "8036.20.823"));
+            Assert.True(ConsCodeHelper.IsOwn2("8036.20.830", "8036.20.845"));
+            Assert.False(ConsCodeHelper.IsOwn2("8036.20.830", "8036.20.945"));
+        }
+
+        [Fact]
+        public void DocumentIsNoSpecificationAndNamesItsCode()
+        {
+            Assert.False(ConsCodeHelper.IsSpecification("АБВГ.01.02.010СБ"));
+            Assert.Equal("Нормы расхода запасных частей для среднего ремонта", ConsCodeHelper.GetDocNameByConsCode("АБВГ.01.02.003ЗС"));
+        }
+
+        [Fact]
+        public void ProductionDropsEveryDocumentPart()
+        {
+            Assert.Equal("АБВГ.00.00.000", ConsCodeHelper.CreateProductionForConsCode(ConsCode.Parse("АБВГ.01.02.003СБ.3D")).ToString());
+            Assert.Equal("8036.00.000", ConsCodeHelper.CreateProductionForConsCode(ConsCode.Parse("8036.20.823Э3")).ToString());
+            Assert.Equal("АБВГ.00.000", ConsCodeHelper.CreateProductionForConsCode(ConsCode.Parse("АБВГ.12.003-0")).ToString());
+            Assert.Equal("АБВГ.00.000-0", ConsCodeHelper.CreateProductionForConsCode(ConsCode.Parse("АБВГ.12.003-0"), false).ToString());
         }
 
         [Fact]
