@@ -157,11 +157,11 @@ namespace Dorlevio.Utils.PluralityService
                 }
                 else if (basa.EndsWith("лек"))
                 {
-                    basa = basa.Substring(0, basa.Length - 2) + "йк";
+                    basa = basa.Substring(0, basa.Length - 2) + "ьк";
                 }
                 else if (basa.EndsWith("лёк"))
                 {
-                    basa = basa.Substring(0, basa.Length - 2) + "йк";
+                    basa = basa.Substring(0, basa.Length - 2) + "ьк";
                 }
             }
 

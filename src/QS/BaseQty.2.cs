@@ -22,9 +22,7 @@ namespace Dorlevio.Utils.QS {
         return mu.TwoUnitsName;
       }
 
-      // Only 5-20 are handled as a whole range; 111 ends in 1 and yields the singular, unlike
-      // Russian usage.
-      if (i > 4 && i < 21) {
+      if (i % 100 > 4 && i % 100 < 21) {
         return mu.FiveUnitsName;
       }
       // Negative counts give a negative remainder and so fall to the 5+ form.

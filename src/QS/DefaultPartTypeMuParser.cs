@@ -13,10 +13,6 @@ namespace Dorlevio.Utils.QS {
 
     private static readonly PartTypeMu _assemblingMu = new PartTypeMu("сб.", false);
     private static readonly PartTypeMu _detailMu = new PartTypeMu("дет.", false);
-    /// <summary>
-    /// Only this unit is marked as production, yet no key maps to it, so the rejection in TryParse
-    /// is reached only through an overriding TryParseInternal.
-    /// </summary>
     private static readonly PartTypeMu _productionMu = new PartTypeMu("изд.", true);
     private static readonly PartTypeMu _lotMu = new PartTypeMu("парт.", false);
     private static readonly PartTypeMu _monthMu = new PartTypeMu("мес.", false);
@@ -57,6 +53,9 @@ namespace Dorlevio.Utils.QS {
 
       { "мес.", _monthMu },
 
+      { "изд", _productionMu },
+      { "изд.", _productionMu },
+
 
     };
     #endregion
@@ -75,10 +74,9 @@ namespace Dorlevio.Utils.QS {
       // own.
       str = str.Replace('\t', ' ').Replace(" ", string.Empty);
       PartTypeMu mu = TryParseInternal(str);
-      // Null results are cached as well, keyed by the normalised string.
-      _cache[str] = mu;
       if (mu != null) {
         if (mu != _productionMu) {
+          _cache[str] = mu;
           return mu;
         }
         error = "Недопустимая единица изменерения \"изд.\", используйте \"сб.\"";

@@ -315,12 +315,12 @@ namespace Dorlevio.Utils.QS {
       }
 
       if (prefMu == null) {
-        return qty.ToString();
+        return qty.ToString(cultureInfo);
       }
 
       if (!qty.HasAlternativeQty) {
         if (prefMu != qty.Mu) {
-          return qty.ToString();
+          return qty.ToString(cultureInfo);
         }
 
         if (!qty.IsPartial) {
@@ -334,7 +334,7 @@ namespace Dorlevio.Utils.QS {
       var alternativeQty = qty.GetAlternativeQty();
       if (prefMu != qty.Mu) {
         if (prefMu != alternativeQty.Mu) {
-          return qty.ToString();
+          return qty.ToString(cultureInfo);
         }
 
         // Preferred unit is the alternative one: the main unit is printed and the alternative unit

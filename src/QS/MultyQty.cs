@@ -50,7 +50,7 @@ namespace Dorlevio.Utils.QS {
     }
 
     public override int GetHashCode() {
-      return Amount.GetHashCode() ^ Mu.GetHashCode() ^ _partQty.GetHashCode();
+      return Math.Round(Amount, Qty.Precision).GetHashCode() ^ Mu.GetHashCode() ^ _partQty.GetHashCode();
     }
 
     public override bool Equals(object obj) {
@@ -64,8 +64,6 @@ namespace Dorlevio.Utils.QS {
         return false;
       }
 
-      // Amounts are compared after rounding to Qty.Precision, while GetHashCode uses the raw
-      // amount.
       return Math.Round(Amount, Qty.Precision) == Math.Round(qty.Amount, Qty.Precision)
               && Mu.Equals(qty.Mu)
               && _partQty.Equals(qty.GetPartQty())

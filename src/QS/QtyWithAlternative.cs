@@ -68,7 +68,7 @@ namespace Dorlevio.Utils.QS {
 
     public override int GetHashCode() {
       // Requires an alternative set, otherwise the getter throws.
-      return Amount.GetHashCode() ^ Mu.GetHashCode() ^ Alternative.Amount.GetHashCode() ^ Alternative.Mu.GetHashCode();
+      return Math.Round(Amount, Qty.Precision).GetHashCode() ^ Mu.GetHashCode() ^ Math.Round(Alternative.Amount, Qty.Precision).GetHashCode() ^ Alternative.Mu.GetHashCode();
     }
 
     public override bool Equals(object obj) {

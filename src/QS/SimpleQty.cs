@@ -39,7 +39,7 @@ namespace Dorlevio.Utils.QS {
     }
 
     public override int GetHashCode() {
-      return Amount.GetHashCode() ^ Mu.GetHashCode();
+      return Math.Round(Amount, Qty.Precision).GetHashCode() ^ Mu.GetHashCode();
     }
 
     public override bool Equals(object obj) {
@@ -48,8 +48,6 @@ namespace Dorlevio.Utils.QS {
         return false;
       }
 
-      // Amounts are compared after rounding to Qty.Precision, while GetHashCode uses the raw
-      // amount.
       return Math.Round(Amount, Qty.Precision) == Math.Round(qty.Amount, Qty.Precision)
               && Mu.Equals(qty.Mu)
               && !qty.HasAlternativeQty

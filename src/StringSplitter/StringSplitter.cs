@@ -47,9 +47,9 @@ namespace Dorlevio.Utils.StringSplitter
 	public class SplitInfo
 	{
 		public static readonly SplitInfo Default = new SplitInfo(
-			splitAtRegexp: @"\s+",
+			splitAtRegexp: @"(\s+)",
 			newLineRegexp:@"(\r\n|\n)",
-			unsplittableRegexp: "",
+			unsplittableRegexp: "(?!)",
 			splitUnsplittableStrings: false);
 
 		public readonly string SplitAtRegexp;

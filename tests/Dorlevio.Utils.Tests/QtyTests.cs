@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
+using System.Threading;
 using Dorlevio.Utils.QS;
 using Xunit;
 
@@ -32,6 +34,44 @@ namespace Dorlevio.Utils.Tests
         }
 
         [Fact]
+        public void InflectsUnitByLastTwoDigits()
+        {
+            var roll = Mu.Parse("рулон");
+            Assert.Equal("рулонов", roll.ToString(111));
+            Assert.Equal("рулонов", roll.ToString(212));
+            Assert.Equal("рулон", roll.ToString(121));
+        }
+
+        [Fact]
+        public void RejectsProductionAndUnknownPartUnitEveryTime()
+        {
+            for (int i = 0; i < 2; i++)
+            {
+                Assert.EndsWith("Недопустимая единица изменерения \"изд.\", используйте \"сб.\"",
+                    Assert.Throws<ArgumentException>(() => Qty.Parse("5 кг на 2 изд.")).Message);
+                Assert.EndsWith("Неизвестная единица измерения xyz",
+                    Assert.Throws<ArgumentException>(() => Qty.Parse("5 кг на 2 xyz")).Message);
+            }
+        }
+
+        [Fact]
+        public void PrintsInTheCulturePassed()
+        {
+            var saved = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("ru-RU");
+            try
+            {
+                Assert.Equal("1.5 кг", Qty.ToString(Qty.Parse("1,5 кг"), Invariant));
+                Assert.Equal("1.5 кг", Qty.ToString(Qty.Parse("1,5 кг"), "м", Invariant));
+                Assert.Equal("1.5 кг(2 шт.)", Qty.ToString(Qty.Parse("1,5 кг(2 шт)"), "м", Invariant));
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = saved;
+            }
+        }
+
+        [Fact]
         public void ComparesQuantitiesAndRates()
         {
             Assert.True(Qty.Parse("5 кг").CompareTo(Qty.Parse("3 кг")) > 0);
@@ -48,6 +88,23 @@ namespace Dorlevio.Utils.Tests
             Assert.False(Qty.IsEquivalentRate(Qty.Parse("10 кг(2 шт)"), Qty.Parse("5 кг(2 шт)")));
             Assert.False(Qty.IsEquivalentRate(Qty.Parse("10 кг"), Qty.Parse("5 кг(2 шт)")));
             Assert.Equal(1200, 1234d.RoundSignigicantDigits(2));
+        }
+
+        [Fact]
+        public void EqualQuantitiesHashAlike()
+        {
+            var kg = Mu.Parse("кг");
+            var pairs = new[]
+            {
+                new IQty[] { new SimpleQty(0.1 + 0.2, kg), Qty.Parse("0.3 кг") },
+                new IQty[] { new MultyQty(0.1 + 0.2, kg, 2, Qty.Parse("1 кг на 1 сб").GetPartQty().Mu), Qty.Parse("0.3 кг на 2 сб") },
+                new IQty[] { new QtyWithAlternative(0.1 + 0.2, kg) { Alternative = new QtyWithAlternative(0.1 + 0.2, Mu.Default) }, Qty.Parse("0.3 кг(0.3 шт)") },
+            };
+            foreach (var pair in pairs)
+            {
+                Assert.Equal(pair[1], pair[0]);
+                Assert.Contains(pair[1], new HashSet<IQty> { pair[0] });
+            }
         }
 
         [Fact]

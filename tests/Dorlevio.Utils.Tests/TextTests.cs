@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using Dorlevio.Utils.Comparers;
 using Dorlevio.Utils.PluralityService;
+using Dorlevio.Utils.StringSplitter;
 using Xunit;
 
 namespace Dorlevio.Utils.Tests
@@ -14,6 +15,19 @@ namespace Dorlevio.Utils.Tests
             var service = PluralityService.PluralityService.Instance;
             Assert.Equal("Датчики угловой скорости", service.GetPlurality("Датчик угловой скорости"));
             Assert.Equal("люди", service.GetPlurality("человек"));
+            Assert.Equal("мотыльки", service.GetPlurality("мотылёк"));
+            Assert.Equal("угольки", service.GetPlurality("уголек"));
+        }
+
+        [Fact]
+        public void WrapsTextIntoLinesOfGivenWidths()
+        {
+            Assert.Equal(new[] { "the quick", "brown fox jumps", "over the lazy", "dog" },
+                "the quick brown fox jumps over the lazy dog".Split(10, 15));
+            Assert.Equal(new[] { "ab", "cd ef" }, "ab\r\n\ncd ef".Split(10, 10));
+            Assert.Equal(new[] { "abcdefgh", "ij" }, "abcdefgh ij".Split(4, 4));
+            var cutting = new SplitInfo(@"(\s+)", @"(\r\n|\n)", "(?!)", true);
+            Assert.Equal(new[] { "abcd", "efgh", "ij" }, "abcdefgh ij".Split(4, 4, cutting));
         }
 
         [Fact]
