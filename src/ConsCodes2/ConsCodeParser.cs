@@ -1,3 +1,4 @@
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
 
@@ -40,9 +41,7 @@ namespace Dorlevio.Utils.ConsCodes2
 
             var consCode = ParseInternal(consCodeAsString);
 
-            // Add throws if another thread inserted the same key between the ContainsKey check and
-            // this call, because the static dictionary has no locking.
-            _consCodesCache.Add(consCodeAsString, consCode);
+            _consCodesCache[consCodeAsString] = consCode;
 
             return consCode;
             
@@ -52,7 +51,7 @@ namespace Dorlevio.Utils.ConsCodes2
         /// Static, so the cache is shared by every parser instance and only grows. Every distinct
         /// input string stays in memory for the life of the process.
         /// </summary>
-        private static readonly Dictionary<string, IConsCode> _consCodesCache = new Dictionary<string, IConsCode>();
+        private static readonly ConcurrentDictionary<string, IConsCode> _consCodesCache = new ConcurrentDictionary<string, IConsCode>();
 
         /// <summary>
         /// The first rule whose regex matches wins. If no rule matches, or the product prefix

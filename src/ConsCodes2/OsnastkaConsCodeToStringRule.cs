@@ -26,9 +26,8 @@ namespace Dorlevio.Utils.ConsCodes2
                 stringBuilder.Append(consCode["serial_number_postfix"]);
             }
 
-            // The separating dot is printed only when a group exists. With gr0 but no gr1 this
-            // gives two dots, because AddGroup also writes one before gr0.
-            if (consCode.ContainsKey("gr1") || consCode.ContainsKey("gr0"))
+            // The separating dot is printed only before gr1; AddGroup writes the one before gr0.
+            if (consCode.ContainsKey("gr1"))
             {
                 stringBuilder.Append(".");
             }

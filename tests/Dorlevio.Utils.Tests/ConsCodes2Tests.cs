@@ -27,6 +27,8 @@ namespace Dorlevio.Utils.Tests
             Assert.Null(ConsCode.GetModificationAsInt("АБВГ.01.02.003"));
             Assert.True(ConsCode.Parse("ЕФ-12").IsOstnastka());
             Assert.True(ConsCode.Parse("42СТ-12").IsStand());
+            Assert.Equal("12СТ-5.3", new ConsCodeImpl { ["type"] = "type_osnastka", ["prod"] = "12СТ", ["serial_number"] = "5", ["gr0"] = "3" }.ToString());
+            System.Threading.Tasks.Parallel.For(0, 4, t => { for (var i = 0; i < 5000; i++) ConsCode.Parse("ВГДЕ.01.02." + (i % 1000).ToString("000") + "-" + i / 1000); });
 
             IConsCode empty;
             Assert.False(ConsCode.TryParse("", out empty));
