@@ -98,11 +98,11 @@ namespace Dorlevio.Utils.QS
                     if (thisAlternative.Mu == otherAlternative.Mu)
                     {
                         // The ratio check works like this: 10 kg ≙ 5 m and 4 kg ≙ 2 m both give 2,
-                        // so they are comparable, while a ratio of 2.5 would throw. The comparison
-                        // uses exact floating-point equality.
+                        // so they are comparable, while a ratio of 2.5 would throw. The ratios are
+                        // rounded to FactorPrecision decimals, as in Qty.IsEquivalentRate.
                         var r1 = this.Amount / thisAlternative.Amount;
                         var r2 = other.Amount / otherAlternative.Amount;
-                        if (r1 != r2)
+                        if (Math.Round(r1, Qty.FactorPrecision) != Math.Round(r2, Qty.FactorPrecision))
                             throw new ArgumentException("Попытка сравнить два простых количества, имеющих разные пропорции альтернативных количеств.");
                     }
                     return CompareToWithPartial(this, other);
@@ -115,7 +115,7 @@ namespace Dorlevio.Utils.QS
                         {
                             var r1 = this.Amount / thisAlternative.Amount;
                             var r2 = other.Amount / otherAlternative.Amount;
-                            if (r1 != r2)
+                            if (Math.Round(r1, Qty.FactorPrecision) != Math.Round(r2, Qty.FactorPrecision))
                                 throw new ArgumentException("Попытка сравнить два простых количества, имеющих разные пропорции альтернативных количеств.");
                         }
                         return CompareToWithPartial(thisAlternative, otherAlternative);
@@ -133,7 +133,7 @@ namespace Dorlevio.Utils.QS
                             {
                                 var r1 = this.Amount / thisAlternative.Amount;
                                 var r2 = other.Amount / otherAlternative.Amount;
-                                if (r1 != r2)
+                                if (Math.Round(r1, Qty.FactorPrecision) != Math.Round(r2, Qty.FactorPrecision))
                                     throw new ArgumentException("Попытка сравнить два простых количества, имеющих разные пропорции альтернативных количеств.");
                             }
                             return CompareToWithPartial(this, other);
@@ -146,7 +146,7 @@ namespace Dorlevio.Utils.QS
                                 {
                                     var r1 = this.Amount / thisAlternative.Amount;
                                     var r2 = other.Amount / otherAlternative.Amount;
-                                    if (r1 != r2)
+                                    if (Math.Round(r1, Qty.FactorPrecision) != Math.Round(r2, Qty.FactorPrecision))
                                         throw new ArgumentException("Попытка сравнить два простых количества, имеющих разные пропорции альтернативных количеств.");
                                 }
                                 return CompareToWithPartial(thisAlternative, otherAlternative);

@@ -25,8 +25,15 @@ namespace Dorlevio.Utils.QS {
         if (_alternative == value) {
           return;
         }
+        var old = _alternative;
         _alternative = value;
-        _alternative.Alternative = this;
+        // The old partner is released, so the pairing stays mutual.
+        if (old != null && old._alternative == this) {
+          old.Alternative = null;
+        }
+        if (_alternative != null) {
+          _alternative.Alternative = this;
+        }
       }
     }
 
@@ -53,6 +60,9 @@ namespace Dorlevio.Utils.QS {
     }
 
     public override string ToString(CultureInfo cultureInfo) {
+      if (_alternative == null) {
+        return string.Format("{0} {1}", Qty.ToString(Amount, cultureInfo), Mu.ToString(Amount));
+      }
       return string.Format("{0} {1}({2} {3})",
                             Qty.ToString(Amount, cultureInfo), Mu.ToString(Amount),
                             Qty.ToString(Alternative.Amount, cultureInfo), Alternative.Mu.ToString(Alternative.Amount)
@@ -60,6 +70,9 @@ namespace Dorlevio.Utils.QS {
     }
 
     public override string ToString(int digit, CultureInfo cultureInfo) {
+      if (_alternative == null) {
+        return string.Format("{0} {1}", Qty.ToString(digit, Amount, cultureInfo), Mu.ToString(Amount));
+      }
       return string.Format("{0} {1}({2} {3})",
                             Qty.ToString(digit, Amount, cultureInfo), Mu.ToString(Amount),
                             Qty.ToString(digit, Alternative.Amount, cultureInfo), Alternative.Mu.ToString(Alternative.Amount)
@@ -67,7 +80,9 @@ namespace Dorlevio.Utils.QS {
     }
 
     public override int GetHashCode() {
-      // Requires an alternative set, otherwise the getter throws.
+      if (_alternative == null) {
+        return Math.Round(Amount, Qty.Precision).GetHashCode() ^ Mu.GetHashCode();
+      }
       return Math.Round(Amount, Qty.Precision).GetHashCode() ^ Mu.GetHashCode() ^ Math.Round(Alternative.Amount, Qty.Precision).GetHashCode() ^ Alternative.Mu.GetHashCode();
     }
 
@@ -76,7 +91,7 @@ namespace Dorlevio.Utils.QS {
       if (qty == null) {
         return false;
       }
-      if (!qty.HasAlternativeQty || qty.IsPartial) {
+      if (!HasAlternativeQty || !qty.HasAlternativeQty || qty.IsPartial) {
         return false;
       }
 

@@ -26,6 +26,14 @@ namespace Dorlevio.Utils.Tests
             Assert.Equal("рулона", Mu.Parse("рул.").ToString(3));
             Assert.Equal("рулонов", Mu.Parse("рулон").ToString(5));
             Assert.Equal("м²", Mu.Parse("м2").ToString());
+            var single = new QtyWithAlternative(5, Mu.Parse("кг"));
+            Assert.Equal("5 кг", single.ToString(Invariant));
+            var first = new QtyWithAlternative(2, Mu.Default) { Alternative = single };
+            single.Alternative = new QtyWithAlternative(3, Mu.Default);
+            Assert.False(first.HasAlternativeQty);
+            Assert.Equal("5 кг(3 шт.)", single.ToString(Invariant));
+            single.Alternative = null;
+            Assert.Equal("5 кг", single.ToString(Invariant));
 
             Assert.Contains("Неизвестная единица измерения абв", Assert.Throws<ArgumentException>(() => Qty.Parse("5 абв")).Message);
             Assert.Contains("не является целым числом", Assert.Throws<ArgumentException>(() => Qty.Parse("5 кг на 2.5 сб")).Message);
@@ -79,6 +87,8 @@ namespace Dorlevio.Utils.Tests
             Assert.True(Qty.Parse("3 кг на 4 сб").CompareTo(Qty.Parse("1 кг")) < 0);
             Assert.Throws<ArgumentException>(() => Qty.Parse("5 кг").CompareTo(Qty.Parse("3 м")));
             Assert.Throws<ArgumentException>(() => Qty.Parse("10 кг(5 м)").CompareTo(Qty.Parse("4 кг(1 м)")));
+            Assert.True(Qty.Parse("0.1 кг(0.3 м)").CompareTo(Qty.Parse("0.3 кг(0.9 м)")) < 0);
+            Assert.False(new QtyWithAlternative(5, Mu.Parse("кг")).Equals(Qty.Parse("5 кг(2 шт)")));
 
             Assert.True(Qty.Parse("5 кг(2 шт)").Equals(Qty.Parse("2 шт(5 кг)")));
             Assert.False(Qty.Parse("5 кг").Equals(Qty.Parse("5 кг на 1 сб")));
