@@ -86,7 +86,7 @@ namespace Dorlevio.Utils.PluralityService
             }
 
             // These endings take -ие whatever the consonant.
-            if (ending == "ий" || ending == "яя")
+            if (ending == "ий" || ending == "ее" || ending == "яя")
             {
                 nouning = "ие";
             }

@@ -14,15 +14,17 @@ namespace System
                 return value;
             if (value >= 1 || value <= -1)
                 return Math.Round(value, 2, MidpointRounding.AwayFromZero);
-            // For |value| < 1, GetCountDigit returns the number of decimals to keep. For example,
-            // 0.0345m becomes 0.035 because halves round away from zero.
-            return Math.Round(value, GetCountDigit(value), MidpointRounding.AwayFromZero);
+            // For |value| < 1, GetCountDigit returns the number of decimals to keep, at most the 15
+            // that Math.Round takes for a double. For example, 0.0345m becomes 0.035 because halves
+            // round away from zero.
+            return Math.Round(value, Math.Min(GetCountDigit(value), 15), MidpointRounding.AwayFromZero);
         }
 
         /// <summary>
         /// Counts the digits of the N20 text up to and including the first non-zero digit. The
         /// integer "0" is counted too, so the count equals the decimals needed to reach one digit
-        /// past the first significant one. Signs, separators and the decimal point are skipped.
+        /// past the first significant one. Signs, separators and the decimal point are skipped. A
+        /// value whose N20 text is all zeros gives the count of all its digits.
         /// </summary>
         private static int GetCountDigit(double value)
         {
@@ -30,7 +32,7 @@ namespace System
             var i = 0;
             var str = value.ToString("N20");
             var isFounded = false;
-            while (!isFounded)
+            while (!isFounded && i < str.Length)
             {
                 if (!Char.IsDigit(str[i]))
                 {
@@ -60,7 +62,7 @@ namespace System
             var i = 0;
             var str = value.ToString("N20");
             var isFounded = false;
-            while (!isFounded)
+            while (!isFounded && i < str.Length)
             {
                 if (!Char.IsDigit(str[i]))
                 {

@@ -17,6 +17,7 @@ namespace Dorlevio.Utils.Tests
             Assert.Equal("люди", service.GetPlurality("человек"));
             Assert.Equal("мотыльки", service.GetPlurality("мотылёк"));
             Assert.Equal("угольки", service.GetPlurality("уголек"));
+            Assert.Equal("синие", service.GetPlurality("синее"));
         }
 
         [Fact]
@@ -37,6 +38,7 @@ namespace Dorlevio.Utils.Tests
             Assert.Equal(12.35m, 12.345m.Round());
             Assert.Equal(-0.0012m, (-0.00123m).Round());
             Assert.Equal(0m, 0m.Round());
+            Assert.Equal(0, 1e-16.Round());
         }
 
         [Fact]
