@@ -87,6 +87,9 @@ namespace Dorlevio.Utils.Comparers
 					if (Double.TryParse(str_x, out var number_x) && Double.TryParse(str_y, out var number_y))
 					{
 						var cmp = number_x.CompareTo(number_y);
+						// Runs that are equal as doubles are told apart by their exact decimal value.
+						if (cmp == 0 && Decimal.TryParse(str_x, out var decimal_x) && Decimal.TryParse(str_y, out var decimal_y))
+							cmp = decimal_x.CompareTo(decimal_y);
 						if (cmp != 0)
 							return cmp;
 					}

@@ -108,11 +108,11 @@ namespace Dorlevio.Utils.TechCodes
 
         /// <summary>
         /// Returns the leading part of techCode, whose length is the total length minus the tail
-        /// length. It throws when the tail does not occur anywhere in the code.
+        /// length. It throws when the code does not end with the tail.
         /// </summary>
         private string GetTechCodeProduction(string techCode, string removedString)
         {
-            if (!techCode.Contains(removedString))
+            if (!techCode.EndsWith(removedString))
                 throw new FormatException("В тех коде не содержиться обязательная строка " + removedString);
             return techCode.Substring(0, techCode.Length - removedString.Length);
         }
