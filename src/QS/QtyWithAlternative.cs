@@ -80,10 +80,11 @@ namespace Dorlevio.Utils.QS {
     }
 
     public override int GetHashCode() {
+      var hash = Math.Round(Amount, Qty.Precision).GetHashCode() ^ Mu.GetHashCode();
       if (_alternative == null) {
-        return Math.Round(Amount, Qty.Precision).GetHashCode() ^ Mu.GetHashCode();
+        return hash;
       }
-      return Math.Round(Amount, Qty.Precision).GetHashCode() ^ Mu.GetHashCode() ^ Math.Round(Alternative.Amount, Qty.Precision).GetHashCode() ^ Alternative.Mu.GetHashCode();
+      return hash ^ Math.Round(Alternative.Amount, Qty.Precision).GetHashCode() ^ Alternative.Mu.GetHashCode();
     }
 
     public override bool Equals(object obj) {
