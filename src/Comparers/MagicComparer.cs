@@ -70,16 +70,16 @@ namespace Dorlevio.Utils.Comparers
 			if (y == null)
 				return 1;
 
-			var xi = x.ToString();
-			var yi = y.ToString();
-			var xii = 0;
-			var yii = 0;
-			while (xii < xi.Length && yii < yi.Length)
+			var xText = x.ToString();
+			var yText = y.ToString();
+			var xIndex = 0;
+			var yIndex = 0;
+			while (xIndex < xText.Length && yIndex < yText.Length)
 			{
-				if (Char.IsDigit(xi, xii) && Char.IsDigit(yi, yii))
+				if (Char.IsDigit(xText, xIndex) && Char.IsDigit(yText, yIndex))
 				{
-					var str_x = getNumberString(xi, xii);
-					var str_y = getNumberString(yi, yii);
+					var str_x = getNumberString(xText, xIndex);
+					var str_y = getNumberString(yText, yIndex);
 
 
 					// If either string fails to parse, the number runs are treated as equal and
@@ -96,23 +96,23 @@ namespace Dorlevio.Utils.Comparers
 
 					// The runs may differ in length, for example "007" and "7", so each index
 					// moves on by its own run.
-					xii += str_x.Length;
-					yii += str_y.Length;
+					xIndex += str_x.Length;
+					yIndex += str_y.Length;
 				}
 				else
 				{
-					var cmp = _charComparer.Compare(xi[xii], yi[yii]);
+					var cmp = _charComparer.Compare(xText[xIndex], yText[yIndex]);
 					if (cmp != 0)
 						return cmp;
 
-					xii++;
-					yii++;
+					xIndex++;
+					yIndex++;
 				}
 			}
 
 			// When one string is a prefix of the other, the shorter string sorts first.
-			if (xii == xi.Length)
-				if (yii == yi.Length)
+			if (xIndex == xText.Length)
+				if (yIndex == yText.Length)
 					return 0;
 				else
 					return -1;

@@ -71,21 +71,21 @@ namespace Dorlevio.Utils.ConsCodes
         public static bool AreModifications(String element1ConsCode, String element2ConsCode)
         {
             IConsCode consCode1;
-            var test11 = ConsCode.TryParse(element1ConsCode, out consCode1);
+            var success1 = ConsCode.TryParse(element1ConsCode, out consCode1);
             IConsCode consCode2;
-            var test22 = ConsCode.TryParse(element2ConsCode, out consCode2);
+            var success2 = ConsCode.TryParse(element2ConsCode, out consCode2);
 
-            return test11 && test22 && AreModifications(consCode1, consCode2);
+            return success1 && success2 && AreModifications(consCode1, consCode2);
         }
 
         /// <summary>
         /// A specification has a number ending in zero, such as 10, 120 or 0, and no document
         /// suffix. A code with a document suffix is a document, not the specification itself.
         /// </summary>
-        public static bool IsSpecification(String сonsCodeAsString)
+        public static bool IsSpecification(String consCodeAsString)
         {
             IConsCode consCodeAsObject;
-            return ConsCode.TryParse(сonsCodeAsString, out consCodeAsObject)
+            return ConsCode.TryParse(consCodeAsString, out consCodeAsObject)
                 && consCodeAsObject.Number % 10 == 0
                 && consCodeAsObject.DocSuffix == null; 
         }
@@ -105,11 +105,11 @@ namespace Dorlevio.Utils.ConsCodes
         public static bool IsInGroup(String groupConsCode, String elementConsCode)
         {
             IConsCode consCode;
-            var test1 = ConsCode.TryParse(elementConsCode, out consCode);
-            IConsCode groupConsCode_;
-            var test2 = ConsCode.TryParse(groupConsCode, out groupConsCode_);
+            var success1 = ConsCode.TryParse(elementConsCode, out consCode);
+            IConsCode group;
+            var success2 = ConsCode.TryParse(groupConsCode, out group);
 
-            return test1 && test2 && IsInGroup(groupConsCode_, consCode);
+            return success1 && success2 && IsInGroup(group, consCode);
         }
 
         /// <summary>
@@ -205,13 +205,13 @@ namespace Dorlevio.Utils.ConsCodes
         public static bool IsOwn(String groupConsCode, String elementConsCode)
         {
             IConsCode consCode;
-            var test1 = ConsCode.TryParse(elementConsCode, out consCode);
-            IConsCode groupConsCode_;
-            var test2 = ConsCode.TryParse(groupConsCode, out groupConsCode_);
+            var success1 = ConsCode.TryParse(elementConsCode, out consCode);
+            IConsCode group;
+            var success2 = ConsCode.TryParse(groupConsCode, out group);
 
             // Empty codes are rejected here, so an empty group never matches an empty element
             // through equal zero fields.
-            return test1 && !ConsCode.IsNullOrEmpty(consCode) && test2 == true && !ConsCode.IsNullOrEmpty(groupConsCode_) && IsOwn(groupConsCode_, consCode);
+            return success1 && !ConsCode.IsNullOrEmpty(consCode) && success2 == true && !ConsCode.IsNullOrEmpty(group) && IsOwn(group, consCode);
         }
 
         /// <summary>
@@ -229,11 +229,11 @@ namespace Dorlevio.Utils.ConsCodes
         public static bool IsSameGroup(String element1ConsCode, String element2ConsCode)
         {
             IConsCode consCode1;
-            var test11 = ConsCode.TryParse(element1ConsCode, out consCode1);
+            var success1 = ConsCode.TryParse(element1ConsCode, out consCode1);
             IConsCode consCode2;
-            var test22 = ConsCode.TryParse(element2ConsCode, out consCode2);
+            var success2 = ConsCode.TryParse(element2ConsCode, out consCode2);
 
-            return test11 && test22 && IsSameGroup(consCode1, consCode2);
+            return success1 && success2 && IsSameGroup(consCode1, consCode2);
         }
 
         public static bool IsInProduction(IConsCode productConsCode, IConsCode consCode)

@@ -37,9 +37,9 @@ namespace Dorlevio.Utils.ConsCodes2 {
                 // Two tooling codes that tie on every key here fall through to the general
                 // comparison below.
                 if (x.IsOstnastka() && y.IsOstnastka()) {
-                    int serial_number = x.GetSerial_NumberOrZero().CompareTo(y.GetSerial_NumberOrZero());
-                    if (serial_number != 0) {
-                        return serial_number;
+                    int compareResult = x.GetSerial_NumberOrZero().CompareTo(y.GetSerial_NumberOrZero());
+                    if (compareResult != 0) {
+                        return compareResult;
                     }
 
                     if (x.GetModOrZero() != y.GetModOrZero()) {

@@ -90,12 +90,12 @@ namespace Dorlevio.Utils.ConsCodes2
         /// <summary>
         /// Возвращает True, если кон. код является кон. кодом спецификации.
         /// </summary>
-        /// <param name="сonsCodeAsString"></param>
+        /// <param name="consCodeAsString"></param>
         /// <returns></returns>
-        public static bool IsSpecification(string сonsCodeAsString)
+        public static bool IsSpecification(string consCodeAsString)
         {
             IConsCode consCode;
-            if (ConsCode.TryParse(сonsCodeAsString, out consCode))
+            if (ConsCode.TryParse(consCodeAsString, out consCode))
             {
                 // A specification has a number that is a multiple of ten, with a missing number
                 // counted as zero, and no "suffix" field.

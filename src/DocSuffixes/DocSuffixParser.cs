@@ -35,11 +35,11 @@ namespace Dorlevio.Utils.DocSuffixes
         {
             DocInfo docInfo;
 
-            bool execute = GetDocInfo(str, out docInfo);
+            bool found = GetDocInfo(str, out docInfo);
 
             suffix = null;
 
-            if (!execute)
+            if (!found)
             {
                 return false;
             }

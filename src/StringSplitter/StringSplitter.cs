@@ -118,11 +118,11 @@ namespace Dorlevio.Utils.StringSplitter
 			var unsplittable = new Regex(splitInfo.UnsplittableRegexp, RegexOptions.IgnoreCase);
 			var splitter = new Regex(splitInfo.SplitAtRegexp);
 
-			foreach (var str2 in unsplittable.Split(str))
+			foreach (var part in unsplittable.Split(str))
 			{
-				if (str2 == string.Empty) continue;
-				if (unsplittable.IsMatch(str2)) strings.Add(str2);
-				else strings.AddRange(RegexExtension.NotCleanSplit(splitter, str2));
+				if (part == string.Empty) continue;
+				if (unsplittable.IsMatch(part)) strings.Add(part);
+				else strings.AddRange(RegexExtension.NotCleanSplit(splitter, part));
 			}
 			var tempString = new StringBuilder();
 			int offset = firstLineMaxLen;
@@ -131,26 +131,26 @@ namespace Dorlevio.Utils.StringSplitter
 				// Once any line has been emitted, the remaining lines use the shorter or longer
 				// other-lines width.
 				if (foundStrings.Count > 0) offset = otherLinesMaxLen;
-				var str3 = strings[i];
+				var part = strings[i];
 				if (tempString.Length == 0) // check for empty lines
 				{
 					// TrimEnd keeps a word's trailing separator from pushing it over the limit.
-					if (str3.TrimEnd().Length <= offset) tempString.Append(str3);
+					if (part.TrimEnd().Length <= offset) tempString.Append(part);
 					else if (splitInfo.SplitUnsplittableStrings)
 					{
 						// Cuts an over-long piece at the width and reprocesses the remainder.
 						// Without SplitUnsplittableStrings, the piece is emitted whole on its own
 						// line even though it is too wide.
-						foundStrings.Add(str3.Substring(0, offset));
-						strings[i] = str3.Substring(offset);
+						foundStrings.Add(part.Substring(0, offset));
+						strings[i] = part.Substring(offset);
 						i--;
 					}
-					else foundStrings.Add(str3);
+					else foundStrings.Add(part);
 					continue;
 				}
-				if (tempString.Length + str3.TrimEnd().Length <= offset)
+				if (tempString.Length + part.TrimEnd().Length <= offset)
 				{
-					tempString.Append(str3);
+					tempString.Append(part);
 					continue;
 				}
 				// The current line is full, so it is emitted and i-- retries the same piece on a
