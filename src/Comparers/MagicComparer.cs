@@ -35,8 +35,6 @@ namespace Dorlevio.Utils.Comparers
 		/// </summary>
 		private string getNumberString(string str, int index)
 		{
-			var result = "";
-
 			int i;
 			var dot = 0;
 			for (i = index; i < str.Length; i++)
@@ -54,7 +52,7 @@ namespace Dorlevio.Utils.Comparers
 			}
 			// Invariant separators are swapped for the current one so that Double.TryParse, which
 			// uses the current culture, can read the number.
-			result = str.Substring(index, i - index);
+			var result = str.Substring(index, i - index);
 			if (dot > 0)
 				result = result.Replace(invariantDecimalSeparator, currentDecimalSeparator);
 			return result;

@@ -252,7 +252,7 @@ new object[] { ConsCodeType.PreliminatyNotification, @"^(?<prod>[\w\d\.\-]+)(\.|
 
 			// True only when the explicit "-0" part was present; it keeps "xx-0" distinct from a
 			// code with no trailing number, since both give number 0.
-			bool isZero = m.Groups["iszero"].Success ? true : false;
+			bool isZero = m.Groups["iszero"].Success;
 
 			short? modification = m.Groups["mod"].Success ? (short?)short.Parse(m.Groups["mod"].Value) : null;
 

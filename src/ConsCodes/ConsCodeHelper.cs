@@ -45,8 +45,7 @@ namespace Dorlevio.Utils.ConsCodes
 
             // A group is any non-simple code whose number part is zero. Simple codes are never
             // groups, even when the number is zero.
-            var result = (val.ConsCodeType != ConsCodeType.Simple) && (val.Number == 0);
-            return result;
+            return (val.ConsCodeType != ConsCodeType.Simple) && (val.Number == 0);
         }
 
         /// <summary>
@@ -211,7 +210,7 @@ namespace Dorlevio.Utils.ConsCodes
 
             // Empty codes are rejected here, so an empty group never matches an empty element
             // through equal zero fields.
-            return success1 && !ConsCode.IsNullOrEmpty(consCode) && success2 == true && !ConsCode.IsNullOrEmpty(group) && IsOwn(group, consCode);
+            return success1 && !ConsCode.IsNullOrEmpty(consCode) && success2 && !ConsCode.IsNullOrEmpty(group) && IsOwn(group, consCode);
         }
 
         /// <summary>

@@ -43,7 +43,6 @@ namespace Dorlevio.Utils.ConsCodes
         {
             Parsers = new List<IConsCodeParserRule>();
 
-            var i = 0;
             // Four rules are built per config row, one for each variant: two-digit or three-digit
             // modification, each with or without a "/N" or "\N" part number. Rules are tried in
             // list order and the first match wins, so this order decides which format a string
@@ -58,32 +57,25 @@ namespace Dorlevio.Utils.ConsCodes
                     var parserRegexString = item[1] + @"\s*((\-)\s*(?<mod>0?\d{2}))?\s*" + allSuffixRegex + "$";
                     // A two-digit modification is written back as {4:00}. For example,
                     // modification 5 is written as "05".
-                    var parserRule = new ConsCodeParserRule(docSuffixParser, (ConsCodeType)item[0], parserRegexString, (String)item[2], (String)item[3], ((String)item[4]) + @"(?<mod>\d{2})$", (String)item[5], ((String)item[6]) + (String)dot + "{4:00}");
+                    var parserRule = new ConsCodeParserRule(docSuffixParser, (ConsCodeType)item[0], parserRegexString, (String)item[2], (String)item[3], ((String)item[4]) + @"(?<mod>\d{2})$", (String)item[5], ((String)item[6]) + dot + "{4:00}");
                     Parsers.Add(parserRule);
 
-                    dot = ((String)item[6]).Contains('.') ? "." : "";
                     // Без признака модификации 3-х значное изделия с разделителем
                     var parserRegexString2 = item[1] + @"\s*((\-)\s*(?<mod>\d{2}))?((\/|\\)(?<part>\d{1}))\s*" + allSuffixRegex + "$";
-                    var parserRule2 = new ConsCodeParserRule(docSuffixParser, (ConsCodeType)item[0], parserRegexString2, (String)item[2], (String)item[3], ((String)item[4]) + @"(?<mod>\d{2})(?<part>\d{1})$", ((String)item[5]) + (String)dot + "${part}", ((String)item[6]) + (String)dot + "{4:00}" + (String)dot + "{5:0}");
+                    var parserRule2 = new ConsCodeParserRule(docSuffixParser, (ConsCodeType)item[0], parserRegexString2, (String)item[2], (String)item[3], ((String)item[4]) + @"(?<mod>\d{2})(?<part>\d{1})$", ((String)item[5]) + dot + "${part}", ((String)item[6]) + dot + "{4:00}" + dot + "{5:0}");
                     Parsers.Add(parserRule2);
 
-                    dot = ((String)item[6]).Contains('.') ? "." : "";
                     // Без признака модификации 4-х значное обозначение изделия
                     var parserRegexString3 = item[1] + @"\s*((\-)\s*(?<mod>\d{3}))?\s*" + allSuffixRegex + "$";
                     // A three-digit modification is written back as {4:000}, so modification 5 is
                     // written as "005".
-                    var parserRule3 = new ConsCodeParserRule(docSuffixParser, (ConsCodeType)item[0], parserRegexString3, (String)item[2], (String)item[3], ((String)item[4]) + @"(?<mod>\d{3})$", (String)item[5], ((String)item[6]) + (String)dot + "{4:000}");
+                    var parserRule3 = new ConsCodeParserRule(docSuffixParser, (ConsCodeType)item[0], parserRegexString3, (String)item[2], (String)item[3], ((String)item[4]) + @"(?<mod>\d{3})$", (String)item[5], ((String)item[6]) + dot + "{4:000}");
                     Parsers.Add(parserRule3);
 
-                    i++;
-
-                    dot = ((String)item[6]).Contains('.') ? "." : "";
                     // Без признака модификации 4-х значное обозначение изделия с разделителем
                     var parserRegexString4 = item[1] + @"\s*((\-)\s*(?<mod>\d{3}))?((\/|\\)(?<part>\d{1}))\s*" + allSuffixRegex + "$";
-                    var parserRule4 = new ConsCodeParserRule(docSuffixParser, (ConsCodeType)item[0], parserRegexString4, (String)item[2], (String)item[3], ((String)item[4]) + @"(?<mod>\d{3})(?<part>\d{1})$", ((String)item[5]) + (String)dot + "${part}", ((String)item[6]) + (String)dot + "{4:000}" + (String)dot + "{5:0}");
+                    var parserRule4 = new ConsCodeParserRule(docSuffixParser, (ConsCodeType)item[0], parserRegexString4, (String)item[2], (String)item[3], ((String)item[4]) + @"(?<mod>\d{3})(?<part>\d{1})$", ((String)item[5]) + dot + "${part}", ((String)item[6]) + dot + "{4:000}" + dot + "{5:0}");
                     Parsers.Add(parserRule4);
-
-                    i++;
             }
 
             // Caches are created only outside SQL Server CLR. The availability check runs once,

@@ -205,7 +205,7 @@ namespace Dorlevio.Utils.ConsCodes2
 
             // Empty strings are rejected even when parsing succeeds, so IsOwn on the objects is
             // reached only with two non-empty, parsed codes.
-            return success1 && !string.IsNullOrEmpty(elementConsCode) && success2 != false && !string.IsNullOrEmpty(groupConsCode) && IsOwn(group, element);
+            return success1 && !string.IsNullOrEmpty(elementConsCode) && success2 && !string.IsNullOrEmpty(groupConsCode) && IsOwn(group, element);
         }
 
 

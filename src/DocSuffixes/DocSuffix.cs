@@ -59,7 +59,7 @@ namespace Dorlevio.Utils.DocSuffixes
 
             if (!string.IsNullOrEmpty(this.DocumentationNumber))
             {
-                sb.Append(DocumentationNumber.ToString());
+                sb.Append(DocumentationNumber);
             }
             
             AppendPostSuffix(sb);

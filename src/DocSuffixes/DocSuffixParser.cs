@@ -97,7 +97,7 @@ namespace Dorlevio.Utils.DocSuffixes
             {
                 if (_documentationTypesMap.ContainsKey(currDocName))
                 {
-                    docType = _documentationTypesMap[(currDocName)];
+                    docType = _documentationTypesMap[currDocName];
                     if (iterCount > 0)
                     {
                         suffixScheme = docName.Substring(0, iterCount).ToUpper();
@@ -130,9 +130,7 @@ namespace Dorlevio.Utils.DocSuffixes
             /// </summary>
             public string docNameRestore()
             {
-                string docPart = "";
-
-                docPart = DocName;
+                string docPart = DocName;
 
                 if (PostSuffix == DocSuffixes.PostSuffix.Export) docPart += "/Э";
 

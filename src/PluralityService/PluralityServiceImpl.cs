@@ -194,15 +194,12 @@ namespace Dorlevio.Utils.PluralityService
         /// </summary>
         private bool isComplexNoun(string word)
         {
-            string firstWord = null;
-            string secondWord = null;
-
             if (combinedWordRegex.IsMatch(word))
             {
                 Match m = combinedWordRegex.Match(word);
 
-                firstWord = m.Groups[1].ToString();
-                secondWord = m.Groups[2].ToString();
+                string firstWord = m.Groups[1].ToString();
+                string secondWord = m.Groups[2].ToString();
 
                 return isNoun(firstWord) && isNoun(secondWord);
             }
@@ -212,13 +209,10 @@ namespace Dorlevio.Utils.PluralityService
 
         private string processComplexNoun(string word)
         {
-            string firstWord = null;
-            string secondWord = null;
-
             Match m = combinedWordRegex.Match(word);
 
-            firstWord = m.Groups[1].ToString();
-            secondWord = m.Groups[2].ToString();
+            string firstWord = m.Groups[1].ToString();
+            string secondWord = m.Groups[2].ToString();
 
             return processNoun(firstWord) + "-" + processNoun(secondWord);
         }
