@@ -247,7 +247,7 @@ new object[] { ConsCodeType.PreliminatyNotification, @"^(?<prod>[\w\d\.\-]+)(\.|
 			}
 
 			// short.Parse fails above 32767; the number groups are limited to at most four digits,
-			// so this holds for the shown patterns.
+			// so this holds for the patterns in ConsCodeParserConfig.
 			short number = m.Groups["number"].Success ? short.Parse(m.Groups["number"].Value) : (short)0;
 
 			// True only when the explicit "-0" part was present; it keeps "xx-0" distinct from a

@@ -3,7 +3,7 @@ using System.Text.RegularExpressions;
 namespace Dorlevio.Utils.ConsCodes2
 {
     /// <summary>
-    /// Pairs a pattern with a lazily compiled Regex. BackFormat is never read by the shown code.
+    /// Pairs a pattern with a lazily compiled Regex. BackFormat is never read.
     /// </summary>
     internal class ConsCodeParsingRule
     {
