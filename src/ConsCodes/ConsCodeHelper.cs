@@ -243,10 +243,10 @@ namespace Dorlevio.Utils.ConsCodes
         }
         public static bool IsInProduction(String productionName, String elementConsCode)
         {
-            var consCode2 = ConsCode.Parse(elementConsCode);
+            var elementCode = ConsCode.Parse(elementConsCode);
             // The fixed ".1234-12" tail only turns a bare production name into a parseable code.
             // Only its Production field is compared afterwards.
-            return IsInProduction(ConsCode.Parse(productionName + ".1234-12"), consCode2);
+            return IsInProduction(ConsCode.Parse(productionName + ".1234-12"), elementCode);
         }
 
         //Получить новое обозначение с новым признаком модификации

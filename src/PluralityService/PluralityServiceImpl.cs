@@ -74,23 +74,23 @@ namespace Dorlevio.Utils.PluralityService
             // Example: "плавкой" gives stem "плавк", and since к is in group 4 the result is
             // "плавкие". "красный" gives "красные".
             string ending = m.Groups[5].ToString();
-            string nouning = "";
-            string basa = m.Result("$1$2");
+            string pluralEnding = "";
+            string stem = m.Result("$1$2");
             if (m.Groups[3].ToString() == string.Empty)
             {
-                nouning = "ие";
+                pluralEnding = "ие";
             }
             else
             {
-                nouning = "ые";
+                pluralEnding = "ые";
             }
 
             // These endings take -ие whatever the consonant.
             if (ending == "ий" || ending == "ее" || ending == "яя")
             {
-                nouning = "ие";
+                pluralEnding = "ие";
             }
-            return basa + nouning;
+            return stem + pluralEnding;
         }
 
         /// <summary>
@@ -112,56 +112,56 @@ namespace Dorlevio.Utils.PluralityService
         {
             Match m = _nounRegex.Match(word);
             string ending = m.Groups[6].ToString();
-            string nouning = "";
-            string basa = m.Result("$1$2");
+            string pluralEnding = "";
+            string stem = m.Result("$1$2");
 
             // The fleeting vowel is dropped only when there is no vowel ending: "звонок" becomes
             // "звонк" and "палец" becomes "пальц". The "блок" check keeps that word intact.
             if (ending == string.Empty)
             {
-                if (basa.EndsWith("ок") && !basa.EndsWith("блок"))
+                if (stem.EndsWith("ок") && !stem.EndsWith("блок"))
                 {
-                    basa = basa.Substring(0, basa.Length - 2) + "к";
+                    stem = stem.Substring(0, stem.Length - 2) + "к";
                 }
-                else if (basa.EndsWith("рец"))
+                else if (stem.EndsWith("рец"))
                 {
-                    basa = basa.Substring(0, basa.Length - 2) + "ц";
+                    stem = stem.Substring(0, stem.Length - 2) + "ц";
                 }
-                else if (basa.EndsWith("нец"))
+                else if (stem.EndsWith("нец"))
                 {
-                    basa = basa.Substring(0, basa.Length - 2) + "ц";
+                    stem = stem.Substring(0, stem.Length - 2) + "ц";
                 }
-                else if (basa.EndsWith("мец"))
+                else if (stem.EndsWith("мец"))
                 {
-                    basa = basa.Substring(0, basa.Length - 2) + "ц";
+                    stem = stem.Substring(0, stem.Length - 2) + "ц";
                 }
-                else if (basa.EndsWith("лец"))
+                else if (stem.EndsWith("лец"))
                 {
-                    basa = basa.Substring(0, basa.Length - 2) + "ьц";
+                    stem = stem.Substring(0, stem.Length - 2) + "ьц";
                 }
-                else if (basa.EndsWith("еец"))
+                else if (stem.EndsWith("еец"))
                 {
-                    basa = basa.Substring(0, basa.Length - 2) + "йц";
+                    stem = stem.Substring(0, stem.Length - 2) + "йц";
                 }
-                else if (basa.EndsWith("оец"))
+                else if (stem.EndsWith("оец"))
                 {
-                    basa = basa.Substring(0, basa.Length - 2) + "йц";
+                    stem = stem.Substring(0, stem.Length - 2) + "йц";
                 }
-                else if (basa.EndsWith("оек"))
+                else if (stem.EndsWith("оек"))
                 {
-                    basa = basa.Substring(0, basa.Length - 2) + "йк";
+                    stem = stem.Substring(0, stem.Length - 2) + "йк";
                 }
-                else if (basa.EndsWith("оёк"))
+                else if (stem.EndsWith("оёк"))
                 {
-                    basa = basa.Substring(0, basa.Length - 2) + "йк";
+                    stem = stem.Substring(0, stem.Length - 2) + "йк";
                 }
-                else if (basa.EndsWith("лек"))
+                else if (stem.EndsWith("лек"))
                 {
-                    basa = basa.Substring(0, basa.Length - 2) + "ьк";
+                    stem = stem.Substring(0, stem.Length - 2) + "ьк";
                 }
-                else if (basa.EndsWith("лёк"))
+                else if (stem.EndsWith("лёк"))
                 {
-                    basa = basa.Substring(0, basa.Length - 2) + "ьк";
+                    stem = stem.Substring(0, stem.Length - 2) + "ьк";
                 }
             }
 
@@ -170,22 +170,22 @@ namespace Dorlevio.Utils.PluralityService
                 // A soft sign or one of г к х ж ш щ ч gives -и, and other consonants give -ы, so
                 // "палец" ends up as "пальцы". "ремень" would give "ремени", which is why it is
                 // listed as an exclusion.
-                case "": nouning = (m.Groups[5].ToString() == string.Empty) ? ((m.Groups[4].ToString() == string.Empty) ? "ы" : "и") : "и"; break;
-                case "а": nouning = (m.Groups[4].ToString() == string.Empty) ? "ы" : "и"; break;
+                case "": pluralEnding = (m.Groups[5].ToString() == string.Empty) ? ((m.Groups[4].ToString() == string.Empty) ? "ы" : "и") : "и"; break;
+                case "а": pluralEnding = (m.Groups[4].ToString() == string.Empty) ? "ы" : "и"; break;
                 // "о" becomes "а", so "яблоко" would give "яблока"; such words are listed in the
                 // exclusions.
-                case "о": nouning = "а"; break;
-                case "е": nouning = "я"; break;
-                case "ё": nouning = "я"; break;
-                case "я": nouning = "и"; break;
+                case "о": pluralEnding = "а"; break;
+                case "е": pluralEnding = "я"; break;
+                case "ё": pluralEnding = "я"; break;
+                case "я": pluralEnding = "и"; break;
                 // Words already ending in и or ы are left as they are.
-                case "и": nouning = ending; break;
-                case "ы": nouning = ending; break;
-                case "ия": nouning = "ии"; break;
-                case "ея": nouning = "еи"; break;
-                case "ие": nouning = "ия"; break;
+                case "и": pluralEnding = ending; break;
+                case "ы": pluralEnding = ending; break;
+                case "ия": pluralEnding = "ии"; break;
+                case "ея": pluralEnding = "еи"; break;
+                case "ие": pluralEnding = "ия"; break;
             }
-            return basa + nouning;
+            return stem + pluralEnding;
         }
 
         /// <summary>
