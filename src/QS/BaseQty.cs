@@ -98,11 +98,9 @@ namespace Dorlevio.Utils.QS
                     if (thisAlternative.Mu == otherAlternative.Mu)
                     {
                         // The ratio check works like this: 10 kg ≙ 5 m and 4 kg ≙ 2 m both give 2,
-                        // so they are comparable, while a ratio of 2.5 would throw. The ratios are
-                        // rounded to FactorPrecision decimals, as in Qty.IsEquivalentRate.
-                        var r1 = this.Amount / thisAlternative.Amount;
-                        var r2 = other.Amount / otherAlternative.Amount;
-                        if (Math.Round(r1, Qty.FactorPrecision) != Math.Round(r2, Qty.FactorPrecision))
+                        // so they are comparable, while a ratio of 2.5 would throw. Qty.IsEquivalentRate
+                        // rounds the ratios to FactorPrecision decimals.
+                        if (!Qty.IsEquivalentRate(this, other))
                             throw new ArgumentException("Попытка сравнить два простых количества, имеющих разные пропорции альтернативных количеств.");
                     }
                     return CompareToWithPartial(this, other);
@@ -113,9 +111,7 @@ namespace Dorlevio.Utils.QS
                     {
                         if (this.Mu == other.Mu)
                         {
-                            var r1 = this.Amount / thisAlternative.Amount;
-                            var r2 = other.Amount / otherAlternative.Amount;
-                            if (Math.Round(r1, Qty.FactorPrecision) != Math.Round(r2, Qty.FactorPrecision))
+                            if (!Qty.IsEquivalentRate(this, other))
                                 throw new ArgumentException("Попытка сравнить два простых количества, имеющих разные пропорции альтернативных количеств.");
                         }
                         return CompareToWithPartial(thisAlternative, otherAlternative);
@@ -123,7 +119,8 @@ namespace Dorlevio.Utils.QS
                     else
                     {
                         // other and its alternative are swapped, so this quantity's main and
-                        // alternative units are matched against the reverse pair.
+                        // alternative units are matched against the reverse pair. Pairs are mutual, so
+                        // the new other's alternative is the original one and its rate is the inverse.
                         otherAlternative = other;
                         other = other.GetAlternativeQty();
 
@@ -131,9 +128,7 @@ namespace Dorlevio.Utils.QS
                         {
                             if (thisAlternative.Mu == otherAlternative.Mu)
                             {
-                                var r1 = this.Amount / thisAlternative.Amount;
-                                var r2 = other.Amount / otherAlternative.Amount;
-                                if (Math.Round(r1, Qty.FactorPrecision) != Math.Round(r2, Qty.FactorPrecision))
+                                if (!Qty.IsEquivalentRate(this, other))
                                     throw new ArgumentException("Попытка сравнить два простых количества, имеющих разные пропорции альтернативных количеств.");
                             }
                             return CompareToWithPartial(this, other);
@@ -144,9 +139,7 @@ namespace Dorlevio.Utils.QS
                             {
                                 if (this.Mu == other.Mu)
                                 {
-                                    var r1 = this.Amount / thisAlternative.Amount;
-                                    var r2 = other.Amount / otherAlternative.Amount;
-                                    if (Math.Round(r1, Qty.FactorPrecision) != Math.Round(r2, Qty.FactorPrecision))
+                                    if (!Qty.IsEquivalentRate(this, other))
                                         throw new ArgumentException("Попытка сравнить два простых количества, имеющих разные пропорции альтернативных количеств.");
                                 }
                                 return CompareToWithPartial(thisAlternative, otherAlternative);
